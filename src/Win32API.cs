@@ -1,0 +1,98 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace teltaRix
+{
+    class Win32API
+    {
+        [DllImport("Dwmapi.dll")]
+        public static extern Int64 DwmSetWindowAttribute(IntPtr hwnd, int attr, ref int attrValue, int attrSize);
+        /// <summary>
+        /// Attribute 20 selects the immersive dark mode flag passed to DwmSetWindowAttribute.
+        /// </summary>
+        public const int DWMWA_USE_IMMERSIVE_DARK_MODE = 20;
+        public const Int64 S_OK = 0;
+        /// <summary>
+        /// As an unsigned HRESULT held in a 64-bit value, the result must come back with this exact
+        /// 64-bit value for the check in ChangeColorMode to match.
+        /// </summary>
+        public const Int64 DWM_E_COMPOSITIONDISABLED = 0x80263001L;
+
+        /// <summary>
+        /// Bound by ordinal because the function has no exported name; the enum order must stay as
+        /// it is, since each member's integer is what gets passed.
+        /// </summary>
+        [DllImport("uxtheme.dll", CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "#135")]
+        public static extern int SetPreferredAppMode(PreferredAppMode preferredAppMode);
+        public enum PreferredAppMode
+        {
+            Default, AllowDark, ForceDark, ForceLight, Max
+        }
+
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern IntPtr GetSystemMenu(IntPtr hWnd, bool bRevert);
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern bool AppendMenu(IntPtr hMenu, uint uFlags, uint uIDNewItem, string lpNewItem);
+
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        public static extern bool InsertMenu(
+            IntPtr hMenu, uint uPosition, uint uFlags, uint uIDNewItem, string lpNewItem);
+        [DllImport("user32.dll")]
+        public static extern bool DrawMenuBar(IntPtr hWnd);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern IntPtr DefWindowProc(
+            IntPtr hWnd, Int32 uMsg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll")]
+        public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
+
+        [DllImport("User32.dll", CharSet = CharSet.Auto)]
+        public static extern int SetForegroundWindow(IntPtr hwnd);
+
+        [DllImport("user32")]
+        public static extern int PostMessage(IntPtr hwnd, int wMsg, int wParam, int lParam);
+        public const int SW_SHOWNORMAL = 1;
+        public const int SW_SHOWMAXIMIZED = 3;
+        public const int SW_RESTORE = 9;
+
+        public const int WM_SETTINGCHANGE = 0x001A;
+        public const int WM_CONTEXTMENU = 0x007B;
+        public const int WM_DISPLAYCHANGE = 126;
+        public const int WM_SYSCOMMAND = 0x112;
+        public const int WM_NCRBUTTONDOWN = 0x00A4;
+        public const int HTCAPTION = 0x0002;
+        public const int WM_USER = 0x0400;
+        public const int WM_THEMECHANGED = 0x031A;
+        /// <summary>
+        /// Sits one past WM_USER, inside the range Windows leaves for application-defined messages.
+        /// </summary>
+        public const int WM_USER_WINDOWS_CHANGE = 0x0501;
+
+        [DllImport("user32")]
+        public static extern IntPtr GetDC(IntPtr hwnd);
+        [DllImport("Gdi32")]
+        public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
+        public const int LOGPIXELSX = 88;
+
+        [DllImport("user32")]
+        public static extern int SetProcessDPIAware();
+        private static double _DPI = 0;
+
+        public static double DPI
+        {
+            get
+            {
+                // Zero marks "not yet measured", so the device is queried once and the ratio
+                // cached for later calls.
+                if (_DPI == 0)
+                {
+                    // Pixels per logical inch divided by 96 gives the scale factor, for example
+                    // 144 / 96 = 1.5 at 150 percent scaling.
+                    _DPI = GetDeviceCaps(GetDC(IntPtr.Zero), LOGPIXELSX) / 96.0;
+                }
+                return _DPI;
+            }
+        }
+    }
+}
