@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Media;
 using teltaRix.ViewModel; 
-using dravaliaLibrary.Diagnostics;
 using teltaRix.Properties;
 using Microsoft.Win32;
 using System.IO;
@@ -77,7 +76,7 @@ namespace teltaRix
                         UpdateAppColorMode();
                     }
                     break;
-                case WM_Event.WM_DISPLAYCHANGE:
+                case Win32API.WM_DISPLAYCHANGE:
                     //先更新屏幕方向
                     screenOrientation();
                     //更新位置大小
