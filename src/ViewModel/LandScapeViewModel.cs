@@ -1,0 +1,7 @@
+namespace teltaRix.ViewModel
+{
+    public class LandScapeViewModel : ScreenViewModel<LandscapeScreen>
+    {
+        public static LandScapeViewModel Instance { get; } = new LandScapeViewModel();
+    }
+}
