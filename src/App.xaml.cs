@@ -38,6 +38,9 @@ namespace teltaRix
                 Process.GetCurrentProcess().Kill();
             }
 
+            // The strings are loaded before the hardware check, so the dialog has them too.
+            LoadLanguage();
+
             bool bTargetPC = false;
             bTargetPC = IsTargetPC();
             LogHelper.WriteWithMethod("bTargetPC = " + bTargetPC.ToString());
