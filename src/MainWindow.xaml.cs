@@ -225,7 +225,7 @@ namespace teltaRix
             if (heightSmall)
             {
                 //此时，垂直定位到中心
-                this.Top = (workingArea.Height / Win32API.DPI - this.Height) / 2;
+                this.Top = workingArea.Y / Win32API.DPI + (workingArea.Height / Win32API.DPI - this.Height) / 2;
             }
             //竖屏模式下，当窗口高度大于或者等于工作区域高度时，即显示域适应时
             //并且当前工作区的屏幕最大高度要大于窗口的最小高度限制，如若不大于，则需要滑动条进行滚动视图
@@ -233,14 +233,14 @@ namespace teltaRix
             {
                 // Fill the working-area height, starting 4 pixels below its top edge.
                 this.Height = workingArea.Height / Win32API.DPI;
-                this.Top = workingArea.Y + 4.0 / Win32API.DPI;
+                this.Top = (workingArea.Y + 4.0) / Win32API.DPI;
             }
 
             //横屏模式下，当窗口宽度小于工作区域宽度时，即显示域不适应时
             if (widthSmall)
             {
                 //此时，水平定位到中心
-                this.Left = (workingArea.Width / Win32API.DPI - this.Width) / 2;
+                this.Left = workingArea.X / Win32API.DPI + (workingArea.Width / Win32API.DPI - this.Width) / 2;
             }
             //横屏模式下，当窗口宽度大于或者等于工作区域宽度时，，即显示域适应时
             //并且当前工作区的屏幕最大宽度要大于窗口的最小宽度限制，如若不大于，则需要滑动条进行滚动视图
