@@ -71,6 +71,8 @@ namespace teltaRix
 
         [DllImport("user32")]
         public static extern IntPtr GetDC(IntPtr hwnd);
+        [DllImport("user32")]
+        public static extern int ReleaseDC(IntPtr hwnd, IntPtr hdc);
         [DllImport("Gdi32")]
         public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
         public const int LOGPIXELSX = 88;
@@ -89,7 +91,9 @@ namespace teltaRix
                 {
                     // Pixels per logical inch divided by 96 gives the scale factor, for example
                     // 144 / 96 = 1.5 at 150 percent scaling.
-                    _DPI = GetDeviceCaps(GetDC(IntPtr.Zero), LOGPIXELSX) / 96.0;
+                    IntPtr hdc = GetDC(IntPtr.Zero);
+                    _DPI = GetDeviceCaps(hdc, LOGPIXELSX) / 96.0;
+                    ReleaseDC(IntPtr.Zero, hdc);
                 }
                 return _DPI;
             }
