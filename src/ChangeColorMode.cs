@@ -93,7 +93,7 @@ namespace teltaRix
                     // The attribute takes a 32-bit flag: 1 asks for a dark title bar, 0 for a
                     // light one.
                     int value = colorMode == ColorMode.Dark ? 1 : 0;
-                    long lRes = Win32API.DwmSetWindowAttribute(
+                    int lRes = Win32API.DwmSetWindowAttribute(
                         hWnd, Win32API.DWMWA_USE_IMMERSIVE_DARK_MODE, ref value, Marshal.SizeOf(value));
                     LogHelper.WriteWithMethod(string.Format("lRes = 0x{0:X8}", lRes));
                     // With desktop composition off the call fails and the title bar keeps its

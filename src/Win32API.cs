@@ -6,17 +6,17 @@ namespace teltaRix
     class Win32API
     {
         [DllImport("Dwmapi.dll")]
-        public static extern Int64 DwmSetWindowAttribute(IntPtr hwnd, int attr, ref int attrValue, int attrSize);
+        public static extern int DwmSetWindowAttribute(IntPtr hwnd, int attr, ref int attrValue, int attrSize);
         /// <summary>
         /// Attribute 20 selects the immersive dark mode flag passed to DwmSetWindowAttribute.
         /// </summary>
         public const int DWMWA_USE_IMMERSIVE_DARK_MODE = 20;
-        public const Int64 S_OK = 0;
+        public const int S_OK = 0;
         /// <summary>
-        /// As an unsigned HRESULT held in a 64-bit value, the result must come back with this exact
-        /// 64-bit value for the check in ChangeColorMode to match.
+        /// The HRESULT is a 32-bit value, so this constant holds the same bits as a signed int
+        /// for the check in ChangeColorMode to match.
         /// </summary>
-        public const Int64 DWM_E_COMPOSITIONDISABLED = 0x80263001L;
+        public const int DWM_E_COMPOSITIONDISABLED = unchecked((int)0x80263001);
 
         /// <summary>
         /// Bound by ordinal because the function has no exported name; the enum order must stay as
