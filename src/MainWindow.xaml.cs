@@ -118,7 +118,7 @@ namespace teltaRix
             IntPtr SystemMenuHandle = Win32API.GetSystemMenu(new WindowInteropHelper(this).Handle, false);//获得默认系统菜单句柄
             uint MenuIndex = 0;
             // The entry text is the "LICENSE" application resource.
-            Win32API.InsertMenu(SystemMenuHandle, MenuIndex, 0u, MenuID, (string)System.Windows.Application.Current.TryFindResource("LICENSE"));//添加菜单选项 
+            Win32API.InsertMenu(SystemMenuHandle, MenuIndex, Win32API.MF_BYPOSITION, MenuID, (string)System.Windows.Application.Current.TryFindResource("LICENSE"));//添加菜单选项 
 
         }
 

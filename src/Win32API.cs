@@ -37,6 +37,7 @@ namespace teltaRix
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]
         public static extern bool InsertMenu(
             IntPtr hMenu, uint uPosition, uint uFlags, uint uIDNewItem, string lpNewItem);
+        public const uint MF_BYPOSITION = 0x0400;
         [DllImport("user32.dll")]
         public static extern bool DrawMenuBar(IntPtr hWnd);
 
