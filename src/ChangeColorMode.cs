@@ -120,14 +120,20 @@ namespace teltaRix
                 rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(sColorModeRegPath);
                 if (rKey != null)
                 {
-                    // The registry stores 1 for light and 0 for dark, the reverse of this enum's
-                    // values, so only 0 maps to Dark. A missing or non-integer value throws on the
-                    // cast, is logged, and leaves the result at Light.
-                    if ((int)rKey.GetValue(sColorModeRegValue) == 0)
+                    try
                     {
-                        colorMode = ColorMode.Dark;
+                        // The registry stores 1 for light and 0 for dark, the reverse of this enum's
+                        // values, so only 0 maps to Dark. A missing or non-integer value throws on the
+                        // cast, is logged, and leaves the result at Light.
+                        if ((int)rKey.GetValue(sColorModeRegValue) == 0)
+                        {
+                            colorMode = ColorMode.Dark;
+                        }
                     }
-                    rKey.Close();
+                    finally
+                    {
+                        rKey.Close();
+                    }
                 }
             }
             catch (Exception exc)
