@@ -83,9 +83,9 @@ namespace teltaRix
                     InitPos();
                 break;
                 case Win32API.WM_NCRBUTTONDOWN:
-                    // wParam 2 is HTCAPTION, a right-click on the title bar. IsAddMenu stops the
-                    // licence entry from being inserted a second time.
-                    if ((wParam.ToInt32() == 2) && (IsAddMenu == false))
+                    // HTCAPTION is a right-click on the title bar. IsAddMenu stops the licence
+                    // entry from being inserted a second time.
+                    if ((wParam.ToInt32() == Win32API.HTCAPTION) && (IsAddMenu == false))
                     {
                         ShowCustomContextMenu();
                         IsAddMenu = true;
