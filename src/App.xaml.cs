@@ -41,8 +41,7 @@ namespace teltaRix
             // The strings are loaded before the hardware check, so the dialog has them too.
             LoadLanguage();
 
-            bool bTargetPC = false;
-            bTargetPC = IsTargetPC();
+            bool bTargetPC = IsTargetPC();
             LogHelper.WriteWithMethod("bTargetPC = " + bTargetPC.ToString());
 
             if (false == bTargetPC)
@@ -81,7 +80,7 @@ namespace teltaRix
 
         private Boolean IsTargetPC()
         {
-            LogHelper.WriteWithMethod(string.Format("Enter IsTargetPC()"));
+            LogHelper.WriteWithMethod("Enter IsTargetPC()");
 
             // DravaliaPC判定用
             Boolean bDravaliaPC = false;
@@ -149,8 +148,7 @@ namespace teltaRix
         {
             try
             {
-                ResourceDictionary res = null;
-                res = System.Windows.Application.LoadComponent(new Uri(@"Lang\ja-JP.xaml", UriKind.Relative)) as System.Windows.ResourceDictionary;
+                ResourceDictionary res = System.Windows.Application.LoadComponent(new Uri(@"Lang\ja-JP.xaml", UriKind.Relative)) as System.Windows.ResourceDictionary;
 
                 if (Resources.MergedDictionaries.Count > 0)
                 {

@@ -116,8 +116,7 @@ namespace teltaRix
             ColorMode colorMode = ColorMode.Light;
             try
             {
-                RegistryKey rKey = null;
-                rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(sColorModeRegPath);
+                RegistryKey rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(sColorModeRegPath);
                 if (rKey != null)
                 {
                     try

@@ -62,7 +62,7 @@ namespace teltaRix
             LandScapeViewModel.Instance.Version = "V" + LandScapeViewModel.Instance.GetAppConfig();
             // LineWidth is a fixed 1280 here, not read from the control's measured size, so it
             // stays the same however the control is sized.
-            LandScapeViewModel.Instance.LineWidth = (1280);
+            LandScapeViewModel.Instance.LineWidth = 1280;
         }
 
 

@@ -109,8 +109,7 @@ namespace teltaRix
 
         private void UpdateItemTitleBrush()
         {
-            SolidColorBrush itemTTitleBrush = this.FindResource(SystemColors.WindowTextBrushKey) as SolidColorBrush;
-            this.Resources["ItemTitleBrush"] = itemTTitleBrush;
+            this.Resources["ItemTitleBrush"] = this.FindResource(SystemColors.WindowTextBrushKey) as SolidColorBrush;
         }
          
         private void ShowCustomContextMenu()
@@ -248,7 +247,7 @@ namespace teltaRix
             {
                 // If the scaled width is below MinWidth, neither branch runs and the window keeps
                 // its size.
-                this.Width = (workingArea.Width / Win32API.DPI);                
+                this.Width = workingArea.Width / Win32API.DPI;
                 this.Left = workingArea.X / Win32API.DPI;
             }
         }

@@ -63,7 +63,7 @@ namespace teltaRix
             PortraitScreenViewModel.Instance.Version = "V" + PortraitScreenViewModel.Instance.GetAppConfig();
             // ActualWidth is read once, when the control loads, so LineWidth keeps the width from
             // that moment and later resizes do not change it.
-            PortraitScreenViewModel.Instance.LineWidth = (this.ActualWidth);
+            PortraitScreenViewModel.Instance.LineWidth = this.ActualWidth;
         }
     }
 }
