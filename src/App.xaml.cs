@@ -84,7 +84,7 @@ namespace teltaRix
 
             // DravaliaPC判定用
             Boolean bDravaliaPC = false;
-            string msg = string.Empty;
+            string vendor = string.Empty;
             try
             {
                 ManagementObjectSearcher searcher = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_ComputerSystemProduct");
@@ -92,10 +92,10 @@ namespace teltaRix
                 {
                     if (manageObj["Vendor"] != null)
                     {
-                        msg = (string)manageObj["Vendor"];
+                        vendor = (string)manageObj["Vendor"];
                         // The Vendor string must equal one of the two constants exactly, and one
                         // matching row is enough. A query error leaves the result false.
-                        if (msg == sDravaliaVendor || msg == sSOLVIMEXVendor)
+                        if (vendor == sDravaliaVendor || vendor == sSOLVIMEXVendor)
                         {
                             // Dravalia 判定
                             bDravaliaPC = true;

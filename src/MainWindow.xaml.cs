@@ -128,11 +128,11 @@ namespace teltaRix
             {
                 //常用用法：修改窗口的背景色、前景色、边框颜色等等
                 //1、获取当前系统配色方案模式
-                ChangeColorMode setDarkAppMode = new ChangeColorMode();
+                ChangeColorMode changeColorMode = new ChangeColorMode();
                 //2、调整应用配色方案,切换样式
-                setDarkAppMode.ChangeAppColorMode(this);
+                changeColorMode.ChangeAppColorMode(this);
                 //3、调整窗口标题颜色
-                setDarkAppMode.ChangeTitlebarColorMode(hMainWnd);
+                changeColorMode.ChangeTitlebarColorMode(hMainWnd);
             }
             catch (Exception ex)
             {
