@@ -66,7 +66,7 @@ namespace teltaRix
         public const int WM_USER = 0x0400;
         public const int WM_THEMECHANGED = 0x031A;
         /// <summary>
-        /// Sits one past WM_USER, inside the range Windows leaves for application-defined messages.
+        /// Sits above WM_USER (0x0400), inside the range Windows leaves for application-defined messages.
         /// </summary>
         public const int WM_USER_WINDOWS_CHANGE = 0x0501;
 
