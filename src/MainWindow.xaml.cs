@@ -83,8 +83,8 @@ namespace teltaRix
                     InitPos();
                 break;
                 case Win32API.WM_NCRBUTTONDOWN:
-                    // HTCAPTION is a right-click on the title bar. IsAddMenu stops the licence
-                    // entry from being inserted a second time.
+                    // HTCAPTION means the right-click landed on the title bar. IsAddMenu stops the
+                    // licence entry from being inserted a second time.
                     if ((wParam.ToInt32() == Win32API.HTCAPTION) && (IsAddMenu == false))
                     {
                         ShowCustomContextMenu();
